@@ -53,16 +53,20 @@ namespace PeldaTia
 			int EntryPointRetVal=0;
 			IntPtr EPDataSpace = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof (EntryPointDSRec)));
 			// A non-zero result means the routine or something it depends on could not be loaded,
-			// and the method throws before any input is written.
+			// and the method frees the record and throws before any input is written.
 			EntryPointRetVal = LVRuntime.ReserveEntryPointDataSpaceFunc(0,PeldaTia.LvClient.LVClient,EPDataSpace);
-			if (EntryPointRetVal!=0)
+			if (EntryPointRetVal!=0) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				PeldaTia.LvClient.LVRuntimeInst.throwMissingDependencyException();
+			}
 			
 			// The second number in each marshal call is the slot of that terminal in the routine's
 			// connector; it must match the routine, not the parameter order.
 			DataMarshal.MarshalInputCluster(EPDataSpace,serHandle,11,PeldaTia.LvClient.LVClient);
 			EntryPointRetVal = LVRuntime.CallVIFromDllFunc(0,PeldaTia.LvClient.LVClient,EPDataSpace);
 			if (EntryPointRetVal!=0) {
+				LVRuntime.ReleaseEntryPointDataSpaceFunc(0,PeldaTia.LvClient.LVClient,EPDataSpace);
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 				throw VIException;
@@ -81,7 +85,7 @@ namespace PeldaTia
 			EntryPointRetVal = LVRuntime.ReleaseEntryPointDataSpaceFunc(0,PeldaTia.LvClient.LVClient,EPDataSpace);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 			// Throwing happens only after the native memory is freed, so an error status does not
-			// leak the data space; an exception earlier in the method does skip the free.
+			// leak the data space; a failed reserve or call frees it before its own throw.
 			if (error.Status) {
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerClose.vi", "SerClose");
@@ -106,8 +110,10 @@ namespace PeldaTia
 			int EntryPointRetVal=0;
 			IntPtr EPDataSpace = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof (EntryPointDSRec)));
 			EntryPointRetVal = LVRuntime.ReserveEntryPointDataSpaceFunc(1,PeldaTia.LvClient.LVClient,EPDataSpace);
-			if (EntryPointRetVal!=0)
+			if (EntryPointRetVal!=0) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				PeldaTia.LvClient.LVRuntimeInst.throwMissingDependencyException();
+			}
 			
 			DataMarshal.MarshalInputString(EPDataSpace,portName,11);
 			DataMarshal.MarshalInputByte(EPDataSpace,slaveAddress,7);
@@ -118,6 +124,8 @@ namespace PeldaTia
 			DataMarshal.MarshalInputUInt32(EPDataSpace,timeout_ms,4);
 			EntryPointRetVal = LVRuntime.CallVIFromDllFunc(1,PeldaTia.LvClient.LVClient,EPDataSpace);
 			if (EntryPointRetVal!=0) {
+				LVRuntime.ReleaseEntryPointDataSpaceFunc(1,PeldaTia.LvClient.LVClient,EPDataSpace);
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 				throw VIException;
@@ -158,13 +166,17 @@ namespace PeldaTia
 			int EntryPointRetVal=0;
 			IntPtr EPDataSpace = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof (EntryPointDSRec)));
 			EntryPointRetVal = LVRuntime.ReserveEntryPointDataSpaceFunc(2,PeldaTia.LvClient.LVClient,EPDataSpace);
-			if (EntryPointRetVal!=0)
+			if (EntryPointRetVal!=0) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				PeldaTia.LvClient.LVRuntimeInst.throwMissingDependencyException();
+			}
 			
 			DataMarshal.MarshalInputCluster(EPDataSpace,serHandle,0,PeldaTia.LvClient.LVClient);
 			DataMarshal.MarshalInputEnum16(EPDataSpace,registerNames,1);
 			EntryPointRetVal = LVRuntime.CallVIFromDllFunc(2,PeldaTia.LvClient.LVClient,EPDataSpace);
 			if (EntryPointRetVal!=0) {
+				LVRuntime.ReleaseEntryPointDataSpaceFunc(2,PeldaTia.LvClient.LVClient,EPDataSpace);
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 				throw VIException;
@@ -205,14 +217,18 @@ namespace PeldaTia
 			int EntryPointRetVal=0;
 			IntPtr EPDataSpace = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof (EntryPointDSRec)));
 			EntryPointRetVal = LVRuntime.ReserveEntryPointDataSpaceFunc(3,PeldaTia.LvClient.LVClient,EPDataSpace);
-			if (EntryPointRetVal!=0)
+			if (EntryPointRetVal!=0) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				PeldaTia.LvClient.LVRuntimeInst.throwMissingDependencyException();
+			}
 			
 			DataMarshal.MarshalInputCluster(EPDataSpace,serHandle,11,PeldaTia.LvClient.LVClient);
 			DataMarshal.MarshalInputEnum16(EPDataSpace,registerNames,10);
 			DataMarshal.MarshalInputString(EPDataSpace,value,9);
 			EntryPointRetVal = LVRuntime.CallVIFromDllFunc(3,PeldaTia.LvClient.LVClient,EPDataSpace);
 			if (EntryPointRetVal!=0) {
+				LVRuntime.ReleaseEntryPointDataSpaceFunc(3,PeldaTia.LvClient.LVClient,EPDataSpace);
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 				throw VIException;
@@ -250,14 +266,18 @@ namespace PeldaTia
 			int EntryPointRetVal=0;
 			IntPtr EPDataSpace = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof (EntryPointDSRec)));
 			EntryPointRetVal = LVRuntime.ReserveEntryPointDataSpaceFunc(4,PeldaTia.LvClient.LVClient,EPDataSpace);
-			if (EntryPointRetVal!=0)
+			if (EntryPointRetVal!=0) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				PeldaTia.LvClient.LVRuntimeInst.throwMissingDependencyException();
+			}
 			
 			DataMarshal.MarshalInputCluster(EPDataSpace,tcpHandle,11,PeldaTia.LvClient.LVClient);
 			DataMarshal.MarshalInputEnum16(EPDataSpace,registerNames,10);
 			DataMarshal.MarshalInputString(EPDataSpace,value,9);
 			EntryPointRetVal = LVRuntime.CallVIFromDllFunc(4,PeldaTia.LvClient.LVClient,EPDataSpace);
 			if (EntryPointRetVal!=0) {
+				LVRuntime.ReleaseEntryPointDataSpaceFunc(4,PeldaTia.LvClient.LVClient,EPDataSpace);
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 				throw VIException;
@@ -295,8 +315,10 @@ namespace PeldaTia
 			int EntryPointRetVal=0;
 			IntPtr EPDataSpace = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof (EntryPointDSRec)));
 			EntryPointRetVal = LVRuntime.ReserveEntryPointDataSpaceFunc(5,PeldaTia.LvClient.LVClient,EPDataSpace);
-			if (EntryPointRetVal!=0)
+			if (EntryPointRetVal!=0) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				PeldaTia.LvClient.LVRuntimeInst.throwMissingDependencyException();
+			}
 			
 			DataMarshal.MarshalInputString(EPDataSpace,remoteIPAddress,11);
 			DataMarshal.MarshalInputUInt16(EPDataSpace,remotePort,10);
@@ -305,6 +327,8 @@ namespace PeldaTia
 			DataMarshal.MarshalInputUInt16(EPDataSpace,transactionID,7);
 			EntryPointRetVal = LVRuntime.CallVIFromDllFunc(5,PeldaTia.LvClient.LVClient,EPDataSpace);
 			if (EntryPointRetVal!=0) {
+				LVRuntime.ReleaseEntryPointDataSpaceFunc(5,PeldaTia.LvClient.LVClient,EPDataSpace);
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 				throw VIException;
@@ -343,13 +367,17 @@ namespace PeldaTia
 			int EntryPointRetVal=0;
 			IntPtr EPDataSpace = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof (EntryPointDSRec)));
 			EntryPointRetVal = LVRuntime.ReserveEntryPointDataSpaceFunc(6,PeldaTia.LvClient.LVClient,EPDataSpace);
-			if (EntryPointRetVal!=0)
+			if (EntryPointRetVal!=0) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				PeldaTia.LvClient.LVRuntimeInst.throwMissingDependencyException();
+			}
 			
 			DataMarshal.MarshalInputCluster(EPDataSpace,tcpHandle,11,PeldaTia.LvClient.LVClient);
 			DataMarshal.MarshalInputEnum16(EPDataSpace,registerNames,10);
 			EntryPointRetVal = LVRuntime.CallVIFromDllFunc(6,PeldaTia.LvClient.LVClient,EPDataSpace);
 			if (EntryPointRetVal!=0) {
+				LVRuntime.ReleaseEntryPointDataSpaceFunc(6,PeldaTia.LvClient.LVClient,EPDataSpace);
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 				throw VIException;
@@ -388,12 +416,16 @@ namespace PeldaTia
 			int EntryPointRetVal=0;
 			IntPtr EPDataSpace = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof (EntryPointDSRec)));
 			EntryPointRetVal = LVRuntime.ReserveEntryPointDataSpaceFunc(7,PeldaTia.LvClient.LVClient,EPDataSpace);
-			if (EntryPointRetVal!=0)
+			if (EntryPointRetVal!=0) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				PeldaTia.LvClient.LVRuntimeInst.throwMissingDependencyException();
+			}
 			
 			DataMarshal.MarshalInputCluster(EPDataSpace,tcpHandle,11,PeldaTia.LvClient.LVClient);
 			EntryPointRetVal = LVRuntime.CallVIFromDllFunc(7,PeldaTia.LvClient.LVClient,EPDataSpace);
 			if (EntryPointRetVal!=0) {
+				LVRuntime.ReleaseEntryPointDataSpaceFunc(7,PeldaTia.LvClient.LVClient,EPDataSpace);
+				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
 				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 				throw VIException;

@@ -67,9 +67,7 @@ namespace PeldaTia
 			if (EntryPointRetVal!=0) {
 				LVRuntime.ReleaseEntryPointDataSpaceFunc(0,PeldaTia.LvClient.LVClient,EPDataSpace);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 			}
 			ErrorCluster error;
 			ErrorCluster my_error;
@@ -87,15 +85,11 @@ namespace PeldaTia
 			// Throwing happens only after the native memory is freed, so an error status does not
 			// leak the data space; a failed reserve or call frees it before its own throw.
 			if (error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerClose.vi", "SerClose");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerClose.vi", "SerClose");
 			}
 			
 			if (my_error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum Serial Modbus\\Platinum_MB_SerClose.vi", "SerClose");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum Serial Modbus\\Platinum_MB_SerClose.vi", "SerClose");
 			}
 			
 			return OperationStatus;
@@ -126,9 +120,7 @@ namespace PeldaTia
 			if (EntryPointRetVal!=0) {
 				LVRuntime.ReleaseEntryPointDataSpaceFunc(1,PeldaTia.LvClient.LVClient,EPDataSpace);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 			}
 			ErrorCluster error;
 			ErrorCluster my_error;
@@ -143,15 +135,11 @@ namespace PeldaTia
 			EntryPointRetVal = LVRuntime.ReleaseEntryPointDataSpaceFunc(1,PeldaTia.LvClient.LVClient,EPDataSpace);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 			if (error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerOpen.vi", "SerOpen");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerOpen.vi", "SerOpen");
 			}
 			
 			if (my_error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum Serial Modbus\\Platinum_MB_SerOpen.vi", "SerOpen");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum Serial Modbus\\Platinum_MB_SerOpen.vi", "SerOpen");
 			}
 			
 			return OperationStatus;
@@ -177,9 +165,7 @@ namespace PeldaTia
 			if (EntryPointRetVal!=0) {
 				LVRuntime.ReleaseEntryPointDataSpaceFunc(2,PeldaTia.LvClient.LVClient,EPDataSpace);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 			}
 			ErrorCluster error;
 			ErrorCluster my_error;
@@ -194,15 +180,11 @@ namespace PeldaTia
 			EntryPointRetVal = LVRuntime.ReleaseEntryPointDataSpaceFunc(2,PeldaTia.LvClient.LVClient,EPDataSpace);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 			if (error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerRead.vi", "SerRead");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerRead.vi", "SerRead");
 			}
 			
 			if (my_error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum Serial Modbus\\Platinum_MB_SerRead.vi", "SerRead");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum Serial Modbus\\Platinum_MB_SerRead.vi", "SerRead");
 			}
 			
 			return OperationStatus;
@@ -229,9 +211,7 @@ namespace PeldaTia
 			if (EntryPointRetVal!=0) {
 				LVRuntime.ReleaseEntryPointDataSpaceFunc(3,PeldaTia.LvClient.LVClient,EPDataSpace);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 			}
 			ErrorCluster error;
 			ErrorCluster my_error;
@@ -243,15 +223,11 @@ namespace PeldaTia
 			EntryPointRetVal = LVRuntime.ReleaseEntryPointDataSpaceFunc(3,PeldaTia.LvClient.LVClient,EPDataSpace);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 			if (error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerWrite.vi", "SerWrite");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum Serial Modbus\\Platinum_MB_SerWrite.vi", "SerWrite");
 			}
 			
 			if (my_error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum Serial Modbus\\Platinum_MB_SerWrite.vi", "SerWrite");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum Serial Modbus\\Platinum_MB_SerWrite.vi", "SerWrite");
 			}
 			
 			return OperationStatus;
@@ -278,9 +254,7 @@ namespace PeldaTia
 			if (EntryPointRetVal!=0) {
 				LVRuntime.ReleaseEntryPointDataSpaceFunc(4,PeldaTia.LvClient.LVClient,EPDataSpace);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 			}
 			ErrorCluster error;
 			ErrorCluster my_error;
@@ -292,15 +266,11 @@ namespace PeldaTia
 			EntryPointRetVal = LVRuntime.ReleaseEntryPointDataSpaceFunc(4,PeldaTia.LvClient.LVClient,EPDataSpace);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 			if (error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpWrite.vi", "TcpWrite");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpWrite.vi", "TcpWrite");
 			}
 			
 			if (my_error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpWrite.vi", "TcpWrite");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpWrite.vi", "TcpWrite");
 			}
 			
 			return OperationStatus;
@@ -329,9 +299,7 @@ namespace PeldaTia
 			if (EntryPointRetVal!=0) {
 				LVRuntime.ReleaseEntryPointDataSpaceFunc(5,PeldaTia.LvClient.LVClient,EPDataSpace);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 			}
 			ErrorCluster error;
 			ErrorCluster my_error;
@@ -344,15 +312,11 @@ namespace PeldaTia
 			EntryPointRetVal = LVRuntime.ReleaseEntryPointDataSpaceFunc(5,PeldaTia.LvClient.LVClient,EPDataSpace);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 			if (error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpOpen.vi", "TcpOpen");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpOpen.vi", "TcpOpen");
 			}
 			
 			if (my_error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpOpen.vi", "TcpOpen");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpOpen.vi", "TcpOpen");
 			}
 			
 			return OperationStatus;
@@ -378,9 +342,7 @@ namespace PeldaTia
 			if (EntryPointRetVal!=0) {
 				LVRuntime.ReleaseEntryPointDataSpaceFunc(6,PeldaTia.LvClient.LVClient,EPDataSpace);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 			}
 			ErrorCluster error;
 			ErrorCluster my_error;
@@ -393,15 +355,11 @@ namespace PeldaTia
 			EntryPointRetVal = LVRuntime.ReleaseEntryPointDataSpaceFunc(6,PeldaTia.LvClient.LVClient,EPDataSpace);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 			if (error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpRead.vi", "TcpRead");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpRead.vi", "TcpRead");
 			}
 			
 			if (my_error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpRead.vi", "TcpRead");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpRead.vi", "TcpRead");
 			}
 			
 			return OperationStatus;
@@ -426,9 +384,7 @@ namespace PeldaTia
 			if (EntryPointRetVal!=0) {
 				LVRuntime.ReleaseEntryPointDataSpaceFunc(7,PeldaTia.LvClient.LVClient,EPDataSpace);
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(Exceptionstrings.FailedinCopyDefForLVDLL);
 			}
 			ErrorCluster error;
 			ErrorCluster my_error;
@@ -440,15 +396,11 @@ namespace PeldaTia
 			EntryPointRetVal = LVRuntime.ReleaseEntryPointDataSpaceFunc(7,PeldaTia.LvClient.LVClient,EPDataSpace);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(EPDataSpace);
 			if (error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpClose.vi", "TcpClose");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(error.Code,error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpClose.vi", "TcpClose");
 			}
 			
 			if (my_error.Status) {
-				NationalInstruments.LabVIEW.Interop.VIAssemblyException VIException;
-				VIException = new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpClose.vi", "TcpClose");
-				throw VIException;
+				throw new NationalInstruments.LabVIEW.Interop.VIAssemblyException(my_error.Code,my_error.Source, "Platinum TCP Modbus\\Platinum_MB_TcpClose.vi", "TcpClose");
 			}
 			
 			return OperationStatus;
